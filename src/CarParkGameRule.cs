@@ -215,11 +215,10 @@ public class CarParkGameRule : MonoBehaviour
 		{
 			levelCreator.motorGetOnAreaList[currentMissionIndex].gameObject.SetActive(true);
 			levelCreator.motorGetOnAreaList[currentMissionIndex].customerList[0].soundTrigger.enabled=true;
-			// Time is clamped to the last entry, so a short missionTimeList reuses its final
-			// value. The base fee below is not clamped, so missionBaseFeeList needs an entry for
-			// every pickup area.
+			// Time and base fee are clamped to the last entry, so a short missionTimeList or
+			// missionBaseFeeList reuses its final value.
 			time=currentLevelData.missionTimeList[Mathf.Clamp(currentMissionIndex,0,currentLevelData.missionTimeList.Count-1)];
-		currentFee=currentLevelData.missionBaseFeeList[currentMissionIndex];
+		currentFee=currentLevelData.missionBaseFeeList[Mathf.Clamp(currentMissionIndex,0,currentLevelData.missionBaseFeeList.Count-1)];
 			flag=true;
 		}
 		return flag;
@@ -294,6 +293,8 @@ public class CarParkGameRule : MonoBehaviour
 		}
 		if(currentComplaintValue>=currentLevelData.maxComplaintValue&&caculateComplaint&&!isFail)
 		{
+			isFail=true;
+			ShowFail();
 		}
     }
 	void ShowFail()

@@ -1,0 +1,8 @@
+namespace GameDataEditor
+{
+	public class GDECarData : IGDEData
+	{
+		public bool isunlcok;
+		public int money;
+	}
+}

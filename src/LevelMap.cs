@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class LevelMap : MonoBehaviour
+{
+	public PeoplePrefabLoader peoplePrefabLoader;
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class RideTriger : MonoBehaviour
+{
+	public RCCCarControllerV2 car;
+}
