@@ -5,6 +5,13 @@ Scene.Start(args.Length > 0 ? int.Parse(args[0]) : 0);
 Console.WriteLine(Scene.State());
 for (string line = Console.ReadLine(); line != null; line = Console.ReadLine())
 {
-	Scene.Do(line);
+	try
+	{
+		Scene.Do(line);
+	}
+	catch (Exception e)
+	{
+		Console.WriteLine("Cannot " + line + ": " + e.Message);
+	}
 	Console.WriteLine(Scene.State());
 }

@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
@@ -29,7 +28,7 @@ public class RuleTests
 	}
 	static int Logged(string line)
 	{
-		return Regex.Matches(log.ToString(), line).Count;
+		return log.ToString().Split(line).Length - 1;
 	}
 
 	[Fact]
