@@ -134,11 +134,7 @@ public static class Scene
 				center.PostNotification(car.currentParkMission, "BusPeopleGoOffOver");
 				break;
 			case "goin":
-				foreach (DancePeople people in car.currentParkMission.customerList)
-				{
-					people.isGetOn = true;
-					car.currentGetInList.Add(people);
-				}
+				car.currentParkMission.GetIn();
 				center.PostNotification(car.currentParkMission, "BusPeopleGoInOver");
 				break;
 			case "fee":

@@ -16,14 +16,18 @@ public class BusParkMission : MonoBehaviour
 		}
 		return customerList;
 	}
-	public void SkipGetIn()
+	// The customers get into the player's car.
+	public void GetIn()
 	{
-		BusRoadInfo busRoadInfo = CarParkGameRule.instanse.busRoadInfo;
 		foreach (DancePeople people in customerList)
 		{
 			people.isGetOn = true;
-			busRoadInfo.currentGetInList.Add(people);
+			CarParkGameRule.instanse.busRoadInfo.currentGetInList.Add(people);
 		}
+	}
+	public void SkipGetIn()
+	{
+		GetIn();
 		NotificationCenter.DefaultCenter.PostNotification(this, "BusPeopleGoOffOver");
 		NotificationCenter.DefaultCenter.PostNotification(this, "BusPeopleGoInOver");
 	}
