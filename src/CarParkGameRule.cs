@@ -364,7 +364,7 @@ public class CarParkGameRule : MonoBehaviour
 			DOTween.To(() => time, x => time = x, 0f, missionIntervalLeft/3f).SetDelay(waiteTime).SetUpdate(false);
 			// The bonus is computed from the time left before it is tweened to zero. For example,
 			// 12 s left at a ratio of 2 gives 24.
-			addFee=(float)time*currentLevelData.TimeLeftRewardRatio;
+			addFee=time*currentLevelData.TimeLeftRewardRatio;
 				DOTween.To(() => currentFee, x => currentFee= x, currentFee+addFee, missionIntervalLeft/3f).SetDelay(waiteTime).SetUpdate(false);
 				DOTween.To(() => tempCurrentFee, x => tempCurrentFee= x, tempCurrentFee+addFee, missionIntervalLeft/3f).SetDelay(waiteTime).SetUpdate(false);
 			waiteTime+=missionIntervalLeft/3f;
@@ -663,12 +663,9 @@ public class CarParkGameRule : MonoBehaviour
 	
 	[ContextMenu("MissionLeftCount")]
 	public int MissionLeftCount(){
-		int count = 0;
 		// Counts the current area as still left. With 3 areas: index 0 gives 3, index 1 gives 2,
 		// and index 3 (all done) gives 0.
-		count=Mathf.Clamp(levelCreator.motorGetOnAreaList.Count-currentMissionIndex,0,levelCreator.motorGetOnAreaList.Count);
-		
-		return count;
+		return Mathf.Clamp(levelCreator.motorGetOnAreaList.Count-currentMissionIndex,0,levelCreator.motorGetOnAreaList.Count);
 	}
 	public void ChangeCameraByName(string targetCameraName,bool ignoreTimedeltaTime=false)
 	{
