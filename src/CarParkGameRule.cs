@@ -519,14 +519,14 @@ public class CarParkGameRule : MonoBehaviour
 			gamePoint++;
 		}
 		
-		int addFee1 = 0;
-		int pcs = 0;
+		int starFee = 0;
+		int newStars = 0;
 		// Only stars beyond the stored best pay out. Going from 1 to 3 stars pays 2 × the level
 		// money, and the stored best becomes 3.
 		if(gamePoint > Main.Sington().GetNowLevelData(Main.Sington().GetUserData().nowlevel).nowStars)
 		{
-			pcs = gamePoint - Main.Sington().GetNowLevelData(Main.Sington().GetUserData().nowlevel).nowStars;
-			addFee1 = (gamePoint - Main.Sington().GetNowLevelData(Main.Sington().GetUserData().nowlevel).nowStars) * Main.Sington().GetNowLevelData(level).money;
+			newStars = gamePoint - Main.Sington().GetNowLevelData(Main.Sington().GetUserData().nowlevel).nowStars;
+			starFee = (gamePoint - Main.Sington().GetNowLevelData(Main.Sington().GetUserData().nowlevel).nowStars) * Main.Sington().GetNowLevelData(level).money;
 			Main.Sington().GetNowLevelData(Main.Sington().GetUserData().nowlevel).nowStars = gamePoint;
 		}
 		
@@ -536,9 +536,9 @@ public class CarParkGameRule : MonoBehaviour
 		{
 			nextLevelData.isunlcok = true;
 		}
-		uiCtrl.SetWinInfo ("x"+pcs,"x"+Main.Sington().GetNowLevelData(level).money,addFee1,"x"+totalFee.ToString(),"x1",totalFee);
+		uiCtrl.SetWinInfo ("x"+newStars,"x"+Main.Sington().GetNowLevelData(level).money,starFee,"x"+totalFee.ToString(),"x1",totalFee);
 		// The player receives the star money plus the full fee total.
-		Main.Sington().GetUserData().money += addFee1 + totalFee;
+		Main.Sington().GetUserData().money += starFee + totalFee;
 
 		DG.Tweening.DOVirtual.DelayedCall (ratio, delegate() {
 			UITween.ShowTween ("winOver");
@@ -546,16 +546,16 @@ public class CarParkGameRule : MonoBehaviour
 		if (totalFee > currentLevelData.MaxFeeRecord) {
 			currentLevelData.MaxFeeRecord=totalFee;
 		}
-		List<string> ll = Main.Sington().GetKeysBySchema("Car");
+		List<string> carKeys = Main.Sington().GetKeysBySchema("Car");
 		// Money is checked after this level's payout. The buy prompt is shown at most once, for
 		// the first locked car found that the player can afford.
-		for(int t=0;t<ll.Count;t++)
+		for(int t=0;t<carKeys.Count;t++)
 		{
-			GameDataEditor.GDECarData cd;
-			GameDataEditor.GDEDataManager.DataDictionary.TryGetCustom(ll[t], out cd);
-			if(!cd.isunlcok)
+			GameDataEditor.GDECarData carData;
+			GameDataEditor.GDEDataManager.DataDictionary.TryGetCustom(carKeys[t], out carData);
+			if(!carData.isunlcok)
 			{
-				if(Main.Sington().GetUserData().money>=cd.money)
+				if(Main.Sington().GetUserData().money>=carData.money)
 				{
 					DG.Tweening.DOVirtual.DelayedCall (ratio, delegate() {
 						UITween.ShowTween("ToBuyNewCar");
