@@ -197,17 +197,17 @@ public class CarParkGameRule : MonoBehaviour
 		}
     }
 
-    public void ToggleCar(bool flag)
+    public void ToggleCar(bool active)
     {
         if (userCar != null)
         {
-            userCar.gameObject.SetActive(flag);
+            userCar.gameObject.SetActive(active);
         }
     }
    
 	public bool ShowNextMissionGetOn()
 	{
-		bool flag=false;
+		bool shown=false;
 		// The index is incremented even when no area is left. It then equals the area count, which
 		// is what makes MissionLeftCount return 0.
 		currentMissionIndex++;
@@ -219,9 +219,9 @@ public class CarParkGameRule : MonoBehaviour
 			// missionBaseFeeList reuses its final value.
 			time=currentLevelData.missionTimeList[Mathf.Clamp(currentMissionIndex,0,currentLevelData.missionTimeList.Count-1)];
 		currentFee=currentLevelData.missionBaseFeeList[Mathf.Clamp(currentMissionIndex,0,currentLevelData.missionBaseFeeList.Count-1)];
-			flag=true;
+			shown=true;
 		}
-		return flag;
+		return shown;
 	}
 
 	void ShowTip_H_1(){
@@ -743,14 +743,14 @@ public class CarParkGameRule : MonoBehaviour
     public List<GameObject> collisionDestroyList = new List<GameObject>();
     public bool AddGameObjectToDestroylist(GameObject targetObject)
     {
-        bool flag=false;
+        bool added=false;
         ExtensityMethod.ClearNullItem(ref collisionDestroyList);
         if (!collisionDestroyList.Contains(targetObject))
         {
             collisionDestroyList.Add(targetObject);
-            flag = true;
+            added = true;
         }
-        return flag;
+        return added;
     }
     public string[] cameraList;
 	public void OnCollisionEnterbarrier(Collision collision, Vector3 relativeVelocity)

@@ -31,9 +31,9 @@ public class CarParkUICtrl : MonoBehaviour
 	{
 		UITween.HideTween("PausePanel");
 	}
-	public void ToggleSkipButton(bool flag)
+	public void ToggleSkipButton(bool show)
 	{
-		if (flag)
+		if (show)
 		{
 			UITween.ShowTween("SkipButton");
 		}

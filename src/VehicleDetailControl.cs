@@ -5,8 +5,8 @@ public class VehicleDetailControl : MonoBehaviour
 {
 	public GameObject details;
 
-	public void ToggleFirstCameraView(bool flag)
+	public void ToggleFirstCameraView(bool firstPerson)
 	{
-		details.SetActive(flag);
+		details.SetActive(firstPerson);
 	}
 }
