@@ -5,7 +5,7 @@ using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-// Each job of the rule, played through the start program's scene and commands.
+// The rule's play, run through the start program's scene and commands.
 public class RuleTests
 {
 	static StringWriter log;
@@ -36,7 +36,7 @@ public class RuleTests
 	{
 		CarParkGameRule rule = Play(1);
 		Assert.True(rule.levelCreator.motorGetOnAreaList[0].gameObject.activeSelf && !rule.levelCreator.motorGetOnAreaList[1].gameObject.activeSelf);
-		Assert.Equal(new[] { 30f - 1f / 64f, 50f, 2f, 2f }, new[] { rule.time, rule.currentFee, rule.GetTotalPeople(), rule.peopleList[1].pizzaType });
+		Assert.Equal(new[] { 30f - Engine.frameTime, 50f, 2f, 2f }, new[] { rule.time, rule.currentFee, rule.GetTotalPeople(), rule.peopleList[1].pizzaType });
 		Assert.False(rule.userCar.gameObject.activeSelf);
 		Do("wait 1");
 		Assert.True(rule.userCar.gameObject.activeSelf);
@@ -85,7 +85,7 @@ public class RuleTests
 	public void TheFeeAddsTheBaseFeeAndTheTimeLeftBonusToTheTotal()
 	{
 		CarParkGameRule rule = Play(1, "wait 1", "park", "fee", "wait 5");
-		Assert.Equal((int)(50f + 2f * (30f - 65f / 64f)), rule.totalFee);
+		Assert.Equal((int)(50f + 2f * (29f - Engine.frameTime)), rule.totalFee);
 		Assert.Equal(0f, rule.time + rule.currentFee);
 	}
 
@@ -173,10 +173,10 @@ public class RuleTests
 	{
 		CarParkGameRule rule = Play(1, "wait 1", "pause", "wait 1");
 		Assert.True(Shown("PausePanel"));
-		Assert.Equal(30f - 65f / 64f, rule.time);
+		Assert.Equal(29f - Engine.frameTime, rule.time);
 		Do("resume", "wait 1");
 		Assert.False(Shown("PausePanel"));
-		Assert.Equal(30f - 129f / 64f, rule.time);
+		Assert.Equal(28f - Engine.frameTime, rule.time);
 		Do("park", "pause");
 		Assert.Equal(1f, Time.timeScale);
 	}
